@@ -20,7 +20,7 @@ public static class GravityManager
 
     public static Vector3 Interpolate(Vector3 a, Vector3 b, float f)
     {
-        return (b - a) + (a*f);
+        return a + (b - a)*f;
     }
 
     public static void Update()
