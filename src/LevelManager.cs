@@ -23,7 +23,7 @@ public class LevelManager : MonoBehaviour {
 		int old = spawnpoint;
 		spawnpoint += 1;
 
-		if (spawnpoint >= spawnpoints.Length) { spawnpoint = spawnpoints.Length - 1;}
+		if (spawnpoint > spawnpoints.Length) { spawnpoint = spawnpoints.Length;}
 
 		player.transform.position = spawnpoints[old].transform.position;
 	}

@@ -71,6 +71,13 @@ public class JobTests {
 		LevelManager.Instance.Spawnpoint = LevelManager.Instance.spawnpoints.Length;
 		Run(1);
 		Assert.False(Application.isPlaying);
+		LevelManager.Instance.Spawnpoint = 1;
+		LevelManager.Instance.NextSpawn();
+		LevelManager.Instance.NextSpawn();
+		Player.position = new Vector3(0, -4, 0);
+		Run(1);
+		Assert.Equal(3, LevelManager.Instance.Spawnpoint);
+		Assert.Equal(LevelManager.Instance.spawnpoints[2].position, Player.position);
 	}
 
 	[Fact]
