@@ -39,7 +39,7 @@ public class ObjectImpulseProvider : MonoBehaviour
         {
             PlayerCharacterComponent player = collision.gameObject.GetComponent<PlayerCharacterComponent>();
             if(player != null)
-                player.Ayy();
+                player.Stun();
         }
     }
 }

@@ -95,7 +95,7 @@ public class PlayerCharacterComponent : MonoBehaviour
         transform.rotation = Quaternion.Euler(Vector3.Scale(CameraObject.transform.rotation.eulerAngles, new Vector3(0, 1, 0)));
     }
 
-    public void Ayy()
+    public void Stun()
     {
         _controlTime = 1.2f;
     }
