@@ -29,8 +29,7 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	public void ResetSpawn(){
-		int old = spawnpoint;
-		player.transform.position = spawnpoints[old-1].transform.position;
+		player.transform.position = spawnpoints[spawnpoint-1].transform.position;
 	}
 
 	// Use this for initialization
