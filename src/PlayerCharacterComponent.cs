@@ -38,10 +38,11 @@ public class PlayerCharacterComponent : MonoBehaviour
 	}
 
 	void UpdateInput()
-	{		_controlTime +=	Time.deltaTime;
-	    if (_controlTime	> 2.0f)
+	{
+	    _controlTime += Time.deltaTime;
+	    if (_controlTime > 2.0f)
 	    {
-	        Rigidbody	    rigidbody = GetComponent<Rigidbody>();
+	        Rigidbody rigidbody = GetComponent<Rigidbody>();
             if (Input.GetButtonDown("Jump") && _onGround)
             {
                 _onGroundTime = 0.0f;
@@ -54,7 +55,7 @@ public class PlayerCharacterComponent : MonoBehaviour
             if (0.1f > _onGroundTime)
                 control = (0.1f - _onGroundTime)/0.1f;
 
-            Vector3	movement = new Vector3(0, 0, 0);
+            Vector3 movement = new Vector3(0, 0, 0);
             if (Input.GetButton("Forward") && !Input.GetButton("Backward"))
                 movement.z = 1.0f;
             else if (Input.GetButton("Backward") && !Input.GetButton("Forward"))
